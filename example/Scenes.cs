@@ -189,7 +189,7 @@ public static class Scenes
         bounds.tag = "DeleteAll";
         bounds.AddComponent<DeleteAll>();
 
-        GameObject leaf = Make("Leaf", Vector3.zero, prefabs, "Leaf");
+        GameObject leaf = Box(Make("Leaf", Vector3.zero, prefabs, "Leaf"), new Vector3(0.2f, 0.01f, 0.2f));
         leaf.AddComponent<Rigidbody>();
         leaf.AddComponent<Leaf>();
         Make("Leaves", Vector3.zero).AddComponent<SpawnLeaves>().leaf = leaf;
