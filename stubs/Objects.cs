@@ -91,7 +91,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type);
             c.owner = this;
             components.Add(c);
-            if (c is MonoBehaviour && !Host.building && activeInHierarchy) Host.Awake(this);
+            if (c is MonoBehaviour) Host.Awake(this);
             return c;
         }
 
