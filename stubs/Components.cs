@@ -2,6 +2,7 @@
 // sound. Nothing is drawn, simulated or heard; each keeps what it was given.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -13,9 +14,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject o in GameObject.FindGameObjectsWithTag("MainCamera"))
-                    if (o.GetComponent<Camera>()) return o.GetComponent<Camera>();
-                return null;
+                return GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c);
             }
         }
 
@@ -103,11 +102,7 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         List<int[]> submeshes = new List<int[]> { new int[0] };
 
-        public int subMeshCount
-        {
-            get { return submeshes.Count; }
-            set { while (submeshes.Count < value) submeshes.Add(new int[0]); }
-        }
+        public int subMeshCount { get { return submeshes.Count; } }
 
         public int[] GetTriangles(int submesh) { return submeshes[submesh]; }
         public void SetTriangles(int[] triangles, int submesh) { submeshes[submesh] = triangles; }

@@ -274,7 +274,7 @@ namespace UnityEngine
         }
 
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-        public void Translate(Vector3 v) { position = position + rotation * v; }
+        public void Translate(Vector3 v) { Translate(v, Space.Self); }
         public void Translate(Vector3 v, Space space) { position = position + (space == Space.World ? v : rotation * v); }
         public void LookAt(Vector3 point) { rotation = Quaternion.LookRotation(point - position, Vector3.up); }
         public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
