@@ -266,8 +266,8 @@ public class ArrowSpin : MonoBehaviour
 
     void Stick(Transform stickTo)
     {
-        // On this stage the shadow is always removed when the arrow sticks.
-        if (_PlayerStats.levelPlaying == 5)
+        // On this stage the shadow is always removed when the arrow sticks, if it is still there.
+        if (_PlayerStats.levelPlaying == 5 && removedShadow == false)
         {
             Destroy(myShadow.gameObject);
             removedShadow = true;
