@@ -49,9 +49,8 @@ public class ArrowSpin : MonoBehaviour
             myTransform.Rotate(Vector3.up * Time.deltaTime * 200 * turnSpeed);
             if (!removedShadow)
             {
-                Vector3 currentShadow = myTransform.position;
                 // Once the arrow drops to y 0 or below, the shadow is removed for good.
-                if (currentShadow.y > 0)
+                if (myTransform.position.y > 0)
                 {
                     myShadow.position = new Vector3(myTransform.position.x, 0.5f, myTransform.position.z);
                 }
